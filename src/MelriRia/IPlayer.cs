@@ -1,0 +1,7 @@
+namespace MelriRia
+{
+    public interface IPlayer
+    {
+        string playerId { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace MelriRia
+{
+    public enum SPIN_RESULT_TYPE
+    {
+        NORMAL,
+        CASCADE
+    }
+}

@@ -1,0 +1,8 @@
+namespace MelriRia
+{
+    public enum SPIN_SPEED_SETTINGS
+    {
+        NORMAL,
+        QUICK
+    }
+}
