@@ -418,6 +418,7 @@ namespace MelriRia
                     loadedAssetBundles.Add(bundleName, holder);
                     
                     AssetBundleDownloadProcess downloadProcess = DownloadProcesses[bundleName];
+                    downloadProcess.HolderKeys.ForEach(holder.AddHolderKey);
                     DownloadProcesses.Remove(bundleName);
                     downloadProcess.reportSuccess(!localDownload);
                     PlayerPreferencesWriter.SetInt(bundleName + "_VERSION", version);
