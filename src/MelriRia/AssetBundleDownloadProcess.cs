@@ -19,12 +19,12 @@ namespace MelriRia
             this.bundleName = bundleName;
         }
 
+        /// <summary>
+        /// Kept for the loaded bundle's holder, which counts each key once.
+        /// </summary>
         public void AddHolderKey(string holderKey)
         {
-            if (!HolderKeys.Contains(holderKey))
-            {
-                HolderKeys.Add(holderKey);
-            }
+            HolderKeys.Add(holderKey);
         }
 
         public void reportSuccess(bool downloaded)

@@ -116,11 +116,12 @@ namespace UnityEngine
                                 currentProgress = Math.Min(0.99f, received.Length / (float)length);
                             }
                         }
+                        byte[] result = received.ToArray();
                         if (onDownloaded != null)
                         {
-                            onDownloaded(received.ToArray());
+                            onDownloaded(result);
                         }
-                        finish(received.ToArray(), null);
+                        finish(result, null);
                     }
                 }
                 catch (Exception e)
