@@ -366,7 +366,7 @@ namespace MelriRia
 
         IEnumerator loadAssetBundle(String url, string bundleName, string holderKey, int version, bool localDownload)
         {
-            uint crc = 112764482;
+            uint crc = 0;
             
             if(Caching.IsVersionCached(url, version))
             {
@@ -384,7 +384,7 @@ namespace MelriRia
 
             #endif
 
-            while (www.progress < 1.0f)
+            while (!www.isDone)
             {
                 Action<string, float> reportProgress = DownloadProcesses[bundleName].reportProgress;
                 if (reportProgress != null)
@@ -441,10 +441,11 @@ namespace MelriRia
         }
         void RemoveAssetBundleFromCache(String url, int version)
         {
-            uint crc = 305402420;
+            uint crc = 0;
             if (Caching.IsVersionCached(url, version))
             {
                 WWW www = WWW.LoadFromCacheOrDownload(url, version, crc);
+                www.Dispose();
             }
         }
         #endregion
