@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using UnityEngine;
-using B83.LogicExpressionParser;
 
 namespace MelriRia
 {
@@ -37,7 +36,7 @@ namespace MelriRia
             }
             public void RemoveHolderKey(string holderKey)
             {
-                bool wasRemoved = HolderKeys.Remove(holderKey);
+                HolderKeys.Remove(holderKey);
 #if UNITY_EDITOR
                 Debug.LogError("ASSETBUNDLE: " + bundle.name + "  remove keys: " + holderKey + " num status: " + HolderKeys.Count);
 #endif
@@ -94,7 +93,7 @@ namespace MelriRia
         // Use this for initialization
         void Start()
         {
-            Coroutine preloadCoroutine = StartCoroutine(StartPreload());
+            StartCoroutine(StartPreload());
         }
 
         IEnumerator StartPreload()
@@ -108,13 +107,13 @@ namespace MelriRia
             }
         }
 
-        void PreloadBundle(string perloadBundleName)
+        void PreloadBundle(string preloadBundleName)
         {
             var PRELOAD_KEY = "PRELOAD";
             Action<string, float> reportProgress = (bundleName, progress) =>
             {
             };
-            DownloadAssetBundle(perloadBundleName, PRELOAD_KEY, reportProgress, (bundleName, info) =>
+            DownloadAssetBundle(preloadBundleName, PRELOAD_KEY, reportProgress, (bundleName, info) =>
             {
                 UnloadAssetBundle(bundleName, PRELOAD_KEY);
                 OnComplete();
@@ -315,9 +314,8 @@ namespace MelriRia
                             {
                                 string url = root.GetField("url").str;
                                 LogManager.sharedManager.Log("DOWNLOADING DEBUG: Loading AssetBundle from URL for version specific: \n" + url);
-                                RemovePreviousAsstBundleVersions(bundleName + "_BUNDLE", assetBundleConfiguration.getVersion());
-                                var coroutine = loadAssetBundle(url, bundleName, HolderKey, assetBundleConfiguration.getVersion(), false);
-                                var started = StartCoroutine(coroutine);
+                                RemovePreviousAssetBundleVersions(bundleName + "_BUNDLE", assetBundleConfiguration.getVersion());
+                                StartCoroutine(loadAssetBundle(url, bundleName, HolderKey, assetBundleConfiguration.getVersion(), false));
                             }
                             else
                             {
@@ -334,8 +332,7 @@ namespace MelriRia
             }
             else
             {
-                var coroutine = loadAssetBundle(bundleName + "_BUNDLE", bundleName, HolderKey, assetBundleConfiguration.getVersion(), true);
-                var started = StartCoroutine(coroutine);
+                StartCoroutine(loadAssetBundle(bundleName + "_BUNDLE", bundleName, HolderKey, assetBundleConfiguration.getVersion(), true));
             }
         }
         #endregion
@@ -432,7 +429,7 @@ namespace MelriRia
             www.Dispose();
             yield return www;
         }
-        void RemovePreviousAsstBundleVersions(String url, int version)
+        void RemovePreviousAssetBundleVersions(String url, int version)
         {
             for (int i = 0; i < version; i++)
             {
