@@ -44,7 +44,7 @@ public class SymbolsGenerator : ISymbolsGenerator
             // covers every reel; an empty list throws here.
             if (oddsList.Count == j)
             {
-                oddsList.Add((oddsList[j - 1]).Clone());
+                oddsList.Add(oddsList[j - 1].Clone());
             }
         }
 
@@ -55,7 +55,7 @@ public class SymbolsGenerator : ISymbolsGenerator
         {
             // Odds are cloned per column so zeroing a special symbol's weight never changes the
             // caller's odds.
-            OddsData clonedOdds = (oddsList[i]).Clone();
+            OddsData clonedOdds = oddsList[i].Clone();
             for (int j = 0; j < actualRows; j++)
             {
                 if (generatedSymbols[i][j] == null)
@@ -204,7 +204,7 @@ public class SymbolsGenerator : ISymbolsGenerator
         {
             if (oddsList.Count == j)
             {
-                oddsList.Add((oddsList[j - 1]).Clone());
+                oddsList.Add(oddsList[j - 1].Clone());
             }
         }
 
@@ -215,7 +215,6 @@ public class SymbolsGenerator : ISymbolsGenerator
         int priorScatterCount = 0;
         for (int i = 0; i < existingResult.Length; i++)
         {
-            OddsData clonedOddsForColumn = (oddsList[i]).Clone();
             for (int j = 0; j < existingResult[i].Length; j++)
             {
                 if (existingResult[i][j] != null)
@@ -241,7 +240,7 @@ public class SymbolsGenerator : ISymbolsGenerator
         finalResult.cascadedSymbols = new List<ResultSymbolData>();
         for (int i = 0; i < existingResult.Length; i++)
         {
-            OddsData clonedOddsForColumn = (oddsList[i]).Clone();
+            OddsData clonedOddsForColumn = oddsList[i].Clone();
 
             for (int j = 0; j < existingResult[i].Length; j++)
             {
@@ -279,8 +278,7 @@ public class SymbolsGenerator : ISymbolsGenerator
                 // after each pick so later cells see them.
                 for (int j = 0; j < existingResult[i].Length; j++)
                 {
-                    ResultSymbolData resu = existingResult[i][j];
-                    if (resu == null)
+                    if (existingResult[i][j] == null)
                     {
 						if(settings.QUANTITY_OF_SPECIAL_SYMBOLS <= priorBonusCount)
 						{

@@ -35,11 +35,11 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
             {
                 if ((j + index_start) < reelArray[i].Length)
                 {
-                    result[i][j] = reelArray[i][j + (index_start)];
+                    result[i][j] = reelArray[i][j + index_start];
                 }
                 else
                 {
-                    result[i][j] = reelArray[i][j - 1 - (reelArray[i].Length - (index_start) - 1)];
+                    result[i][j] = reelArray[i][j - 1 - (reelArray[i].Length - index_start - 1)];
                 }
             }
         }
