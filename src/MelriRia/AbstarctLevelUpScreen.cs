@@ -26,17 +26,17 @@ namespace MelriRia
         /// </summary>
         public static void Create(bool usingSceneForScreen, int newLevel, long bonusAmount, String resourceRequestTag, OnClose onCloseCallback)
         {
-            GameObject p1_go;
+            GameObject screenObject;
             if (!usingSceneForScreen)
             {
-                GameObject pl_prefab = ResourceManager.sharedManager.LoadPrefab("LevelUpScreen", resourceRequestTag);
-                p1_go = UnityEngine.Object.Instantiate(pl_prefab) as GameObject;
+                GameObject prefab = ResourceManager.sharedManager.LoadPrefab("LevelUpScreen", resourceRequestTag);
+                screenObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
             }
             else
             {
-                p1_go = GameObject.Find("LevelUpScreen");
+                screenObject = GameObject.Find("LevelUpScreen");
             }
-            AbstarctLevelUpScreen screen = p1_go.GetComponent<AbstarctLevelUpScreen>();
+            AbstarctLevelUpScreen screen = screenObject.GetComponent<AbstarctLevelUpScreen>();
             screen.Construct(newLevel, bonusAmount, onCloseCallback);
         }
     }

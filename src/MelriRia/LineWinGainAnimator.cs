@@ -16,22 +16,21 @@ namespace MelriRia
         /// finish in the order they were started.
         /// </summary>
         private List<long> winsToShow = new List<long>();
-        private long longComresultWin;
 
         /// <summary>
         /// задержка перед показом выигрыша по линии
         /// </summary>
         private float winTextAnimationTime = 0;
 
-        private GameObject lineWinAmonutPrefab;
+        private GameObject lineWinAmountPrefab;
 
         private string resourcesTag = string.Empty;
         public LineWinGainAnimator(Vector3 winTextPosition, string resourceRequestTag)
         {
             resourcesTag = resourceRequestTag;
             this.winTextPosition = winTextPosition;
-            lineWinAmonutPrefab = ResourceManager.sharedManager.LoadPrefab("LineWinWithAmount", resourceRequestTag);
-            LineWinGainAnimationData lineWinDisplayData = lineWinAmonutPrefab.GetComponent<LineWinGainAnimationData>();
+            lineWinAmountPrefab = ResourceManager.sharedManager.LoadPrefab("LineWinWithAmount", resourceRequestTag);
+            LineWinGainAnimationData lineWinDisplayData = lineWinAmountPrefab.GetComponent<LineWinGainAnimationData>();
             if (lineWinDisplayData != null)
             {
                 // Falls back to zero delay when the prefab has no LineWinGainAnimationData.
@@ -65,8 +64,8 @@ namespace MelriRia
             if (win > 0)
             {
                 winsToShow.Add(win);
-                GameObject _gameObj = ResourceManager.sharedManager.LoadPrefab("LineWinWithAmount", resourcesTag);
-                GameObject lineWinAmountObject = GameObject.Instantiate(_gameObj) as GameObject;
+                GameObject prefab = ResourceManager.sharedManager.LoadPrefab("LineWinWithAmount", resourcesTag);
+                GameObject lineWinAmountObject = GameObject.Instantiate(prefab) as GameObject;
                 #region типо библиотеки очень быстро двигающую и матирующую текст
                 ITextComponent lineWinAmountText = (ITextComponent)lineWinAmountObject.GetComponent(typeof(ITextComponent));
                 TMPro.TextMeshPro lineWinTextMesh = lineWinAmountObject.GetComponent<TMPro.TextMeshPro>();

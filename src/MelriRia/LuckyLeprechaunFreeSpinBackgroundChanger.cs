@@ -15,7 +15,7 @@ namespace MelriRia
 		
 		public Sprite reelsBackgroundToPut;
 		
-		private	Sprite reelsBackgrounSpriteSaved;
+		private	Sprite reelsBackgroundSpriteSaved;
 		private SpriteRenderer reelBackgroundSpriteRenderer;
 
 		public Sprite lineIndicatorToPut;
@@ -27,13 +27,13 @@ namespace MelriRia
 		{
 			// Requires the named children MainBackground, ReelsBackground, LineIndicatorLeft and
 			// LineIndicatorRight to exist.
-			Transform mainFone = transform.FindChild("MainBackground"); 
-			backgroundSpriteRenderer = mainFone.GetComponent<SpriteRenderer>();
+			Transform mainBackground = transform.FindChild("MainBackground"); 
+			backgroundSpriteRenderer = mainBackground.GetComponent<SpriteRenderer>();
 			backgroundSpriteSaved = backgroundSpriteRenderer.sprite;
 			
 			Transform reelBkg = transform.FindChild("ReelsBackground");
 			reelBackgroundSpriteRenderer = reelBkg.GetComponent<SpriteRenderer>();
-			reelsBackgrounSpriteSaved = reelBackgroundSpriteRenderer.sprite;
+			reelsBackgroundSpriteSaved = reelBackgroundSpriteRenderer.sprite;
 
 
 			Transform lineImgLeft = transform.FindChild("LineIndicatorLeft");
@@ -57,7 +57,7 @@ namespace MelriRia
 		public void RestoreBackground()
 		{
 			backgroundSpriteRenderer.sprite = backgroundSpriteSaved;
-			reelBackgroundSpriteRenderer.sprite = reelsBackgrounSpriteSaved;
+			reelBackgroundSpriteRenderer.sprite = reelsBackgroundSpriteSaved;
 			lineIndLeftSpriteRenderer.sprite = lineIndicatorSaved;
 			lineIndRightSpriteRenderer.sprite = lineIndicatorSaved;
 		}
